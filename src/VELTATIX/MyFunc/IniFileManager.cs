@@ -7,7 +7,7 @@ using Microsoft.VisualBasic.CompilerServices;
 
 namespace MyFunc
 {
-    public class IniFileManager
+    public partial class IniFileManager
     {
         public List<string> Achsen_Lesen(dynamic Woher, string Dateiname, string Was, bool Pruefen)
         {
