@@ -139,7 +139,7 @@ namespace MyFunc.Tests
 			Thread.Sleep(20);
 			File.WriteAllText(@"RES.UNP\LOK.3DM", "neu");
 			File.WriteAllText(@"RES.UNP\LOK.INI", "ini neu");
-			Manager.DateiVerschieben(@"RES.UNP\LOK.3DM");
+			Assert.True(Manager.DateiVerschieben(@"RES.UNP\LOK.3DM"));
 			Assert.Equal("neu", File.ReadAllText(@"RES\LOK.3DM"));
 			Assert.Equal("ini neu", File.ReadAllText(@"RES\LOK.INI"));
 			Assert.False(File.Exists(@"RES.UNP\LOK.3DM") || File.Exists(@"RES.UNP\LOK.INI"));
@@ -149,14 +149,14 @@ namespace MyFunc.Tests
 			Thread.Sleep(20);
 			File.WriteAllText(@"RES\ZUG.3DM", "neuer");
 			File.WriteAllText(@"RES\ZUG.INI", "ini installiert");
-			Manager.DateiVerschieben(@"RES.UNP\ZUG.3DM");
+			Assert.True(Manager.DateiVerschieben(@"RES.UNP\ZUG.3DM"));
 			Assert.Equal("neuer", File.ReadAllText(@"RES\ZUG.3DM"));
 			Assert.Equal("ini aelter", File.ReadAllText(@"RES\ZUG.INI"));
 			Assert.False(File.Exists(@"RES.UNP\ZUG.INI"));
 			// Not yet installed: model and INI are moved in.
 			File.WriteAllText(@"RES.UNP\WAGEN.3DM", "wagen");
 			File.WriteAllText(@"RES.UNP\WAGEN.INI", "ini wagen");
-			Manager.DateiVerschieben(@"RES.UNP\WAGEN.3DM");
+			Assert.False(Manager.DateiVerschieben(@"RES.UNP\WAGEN.3DM"));
 			Assert.Equal("wagen", File.ReadAllText(@"RES\WAGEN.3DM"));
 			Assert.Equal("ini wagen", File.ReadAllText(@"RES\WAGEN.INI"));
 			Assert.False(File.Exists(@"RES.UNP\WAGEN.3DM") || File.Exists(@"RES.UNP\WAGEN.INI"));

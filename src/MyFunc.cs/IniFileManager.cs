@@ -441,6 +441,8 @@ namespace MyFunc
 					}
 				}
 			}
+			if (Suchergebnis != FilterSection)
+				return;
 			Index1 = 0;
 			{
 				int forLoopEnd1 = 99;
@@ -624,7 +626,7 @@ namespace MyFunc
 					}
 				}
 			}
-			return Datei;
+			return functionReturnValue;
 		}
 
 		/// <summary>
