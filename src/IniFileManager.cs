@@ -277,7 +277,7 @@ namespace MyFunc
 			string Puffer = new string(' ', 1024);
 			Size = 0;
 			sIndex = "";
-			if(MyFunc.My.MyProject.Computer.FileSystem.DirectoryExists(Suchpfad))
+			if(Microsoft.VisualBasic.FileIO.FileSystem.DirectoryExists(Suchpfad))
 			{
 				sIndex = Suchpfad + @"\index.ini";
 				{
