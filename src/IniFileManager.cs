@@ -271,7 +271,7 @@ namespace MyFunc
 		/// <returns>Liste mit den Einträgen der Ini Datei</returns>
 		public List<string> INI_Einlesen(string Suchpfad, int Index1, int Version)
 		{
-			string sIndex, sIndex1, sIndex2, _Index, test;
+			string sIndex, sIndex1, sIndex2, _Index, Vorgabe;
 			List<string> _Liste = new List<string>();
 			int Size;
 			string Puffer = new string(' ', 1024);
@@ -287,8 +287,8 @@ namespace MyFunc
 						sIndex1 = Strings.Format(i, "00");
 						sIndex2 = "File" + sIndex1;
 						_Index = "TreeOrder";
-						test = null;
-						Size = GetPrivateProfileString(ref _Index, ref sIndex2, ref test, ref Puffer, Puffer.Length, ref sIndex);
+						Vorgabe = null;
+						Size = GetPrivateProfileString(ref _Index, ref sIndex2, ref Vorgabe, ref Puffer, Puffer.Length, ref sIndex);
 						string Datei = Strings.UCase(Strings.Left(Puffer, Size));
 						if((Datei != "EMPTYLINE.INF") && (Datei != "SOURCES.INF") && (Datei != ""))
 							_Liste.Add(Strings.Left(Puffer, Size));
@@ -325,47 +325,47 @@ namespace MyFunc
 			StreamReader myreader = new StreamReader(INF_Datei_Pfad);
 			string Suchergebnis;
 			int Size;
-			string EintragPfad, India;
+			string EintragPfad, Puffer;
 			string SuchPfad = Strings.Replace(myreader.ReadLine(), "[", "", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary);
 			SuchPfad = Strings.Replace(SuchPfad, "]", "", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary);
 			SuchPfad = Strings.Left(SuchPfad, SuchPfad.Length - 2);
 			myreader.Close();
 			myreader.Dispose();
 			EintragPfad = "";
-			India = new string(' ', 1024);
+			Puffer = new string(' ', 1024);
 			Size = 0;
-			string test, sIndex, _Index, test2, Datei;
+			string Schluessel, sIndex, _Index, Wert, Datei;
 			{
 				var forLoopEnd = 3000;
 				for(int i = 1; i <= forLoopEnd; i++)
 				{
 					sIndex = Strings.Format(i, "00");
 					_Index = SuchPfad + sIndex;
-					test = "Name_GER";
-					test2 = null;
-					Size = GetPrivateProfileString(ref _Index, ref test, ref test2, ref India, India.Length, ref INF_Datei_Pfad);
-					Suchergebnis = Strings.Left(India, Size);
+					Schluessel = "Name_GER";
+					Wert = null;
+					Size = GetPrivateProfileString(ref _Index, ref Schluessel, ref Wert, ref Puffer, Puffer.Length, ref INF_Datei_Pfad);
+					Suchergebnis = Strings.Left(Puffer, Size);
 					if(Suchergebnis == "")
 					{
-						test = "Name_ENG";
-						test2 = "\"" + UnterKategorie + "\"";
-						WritePrivateProfileString(ref _Index, ref test, ref test2, ref INF_Datei_Pfad);
-						test = "Name_GER";
-						test2 = "\"" + UnterKategorie + "\"";
-						WritePrivateProfileString(ref _Index, ref test, ref test2, ref INF_Datei_Pfad);
-						test = "Name_FRA";
-						test2 = "\"" + UnterKategorie + "\"";
-						WritePrivateProfileString(ref _Index, ref test, ref test2, ref INF_Datei_Pfad);
-						test = "Name_POL";
-						test2 = "\"" + UnterKategorie + "\"";
-						WritePrivateProfileString(ref _Index, ref test, ref test2, ref INF_Datei_Pfad);
-						test = "FilterSection";
-						test2 = "\"" + _Index + "\"";
-						WritePrivateProfileString(ref _Index, ref test, ref test2, ref INF_Datei_Pfad);
+						Schluessel = "Name_ENG";
+						Wert = "\"" + UnterKategorie + "\"";
+						WritePrivateProfileString(ref _Index, ref Schluessel, ref Wert, ref INF_Datei_Pfad);
+						Schluessel = "Name_GER";
+						Wert = "\"" + UnterKategorie + "\"";
+						WritePrivateProfileString(ref _Index, ref Schluessel, ref Wert, ref INF_Datei_Pfad);
+						Schluessel = "Name_FRA";
+						Wert = "\"" + UnterKategorie + "\"";
+						WritePrivateProfileString(ref _Index, ref Schluessel, ref Wert, ref INF_Datei_Pfad);
+						Schluessel = "Name_POL";
+						Wert = "\"" + UnterKategorie + "\"";
+						WritePrivateProfileString(ref _Index, ref Schluessel, ref Wert, ref INF_Datei_Pfad);
+						Schluessel = "FilterSection";
+						Wert = "\"" + _Index + "\"";
+						WritePrivateProfileString(ref _Index, ref Schluessel, ref Wert, ref INF_Datei_Pfad);
 						if(_TypeWert != "")
 						{
-							test = "Types";
-							WritePrivateProfileString(ref _Index, ref test, ref _TypeWert, ref INF_Datei_Pfad);
+							Schluessel = "Types";
+							WritePrivateProfileString(ref _Index, ref Schluessel, ref _TypeWert, ref INF_Datei_Pfad);
 						}
 						EintragPfad = _Index;
 						break;
@@ -410,12 +410,12 @@ namespace MyFunc
 			StreamReader myreader;
 			string Suchergebnis;
 			int Size, Index1;
-			string India = new string(' ', 1024);
+			string Puffer = new string(' ', 1024);
 			Index1 = 0;
 			myreader = new StreamReader(INF_Datei_Pfad);
 			int length;
 			string SuchPfad;
-			string test, sIndex, test2, Datei;
+			string Schluessel, sIndex, Wert, Datei;
 			SuchPfad = Strings.Replace(myreader.ReadLine(), "[", "", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary);
 			SuchPfad = Strings.Replace(SuchPfad, "]", "", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary);
 			myreader.Close();
@@ -431,10 +431,10 @@ namespace MyFunc
 				{
 					sIndex = Strings.Format(i, "00");
 					Datei = SuchPfad + sIndex;
-					test = "FilterSection";
-					test2 = null;
-					Size = GetPrivateProfileString(ref Datei, ref test, ref test2, ref India, India.Length, ref INF_Datei_Pfad);
-					Suchergebnis = Strings.Left(India, Size);
+					Schluessel = "FilterSection";
+					Wert = null;
+					Size = GetPrivateProfileString(ref Datei, ref Schluessel, ref Wert, ref Puffer, Puffer.Length, ref INF_Datei_Pfad);
+					Suchergebnis = Strings.Left(Puffer, Size);
 					if (Suchergebnis == FilterSection)
 					{
 						break;
@@ -453,10 +453,10 @@ namespace MyFunc
 						break;
 					}
 					EintragLoeschen(Suchergebnis, "ScanPath" + Conversions.ToString(Index1 + 1), INF_Datei_Pfad);
-					test = "ScanPath" + Conversions.ToString(Index1 + 1);
-					test2 = Liste[Index1];
-					WritePrivateProfileString(ref Suchergebnis, ref test, ref test2, ref INF_Datei_Pfad);
-					Liste[Index1] = test2;
+					Schluessel = "ScanPath" + Conversions.ToString(Index1 + 1);
+					Wert = Liste[Index1];
+					WritePrivateProfileString(ref Suchergebnis, ref Schluessel, ref Wert, ref INF_Datei_Pfad);
+					Liste[Index1] = Wert;
 					Index1 = Index1 + 1;
 				}
 			}
@@ -469,8 +469,8 @@ namespace MyFunc
 		/// <param name="sKeyName">File000..01..02..03</param>
 		public void EintragLoeschen(string sSection, string sKeyName, string sIniFile)
 		{
-			string test2 = null;
-			WritePrivateProfileString(ref sSection, ref sKeyName, ref test2, ref sIniFile);
+			string Wert = null;
+			WritePrivateProfileString(ref sSection, ref sKeyName, ref Wert, ref sIniFile);
 		}
 
 		/// <summary>
@@ -479,9 +479,9 @@ namespace MyFunc
 		/// <param name="sSection">TreeOrder</param>
 		public void AbschnittLoeschen(string sSection, string sIniFile)
 		{
-			string test2 = null;
-			string test3 = null;
-			WritePrivateProfileString(ref sSection, ref test2, ref test3, ref sIniFile);
+			string Schluessel = null;
+			string Wert = null;
+			WritePrivateProfileString(ref sSection, ref Schluessel, ref Wert, ref sIniFile);
 		}
 
 		/// <summary>
@@ -493,44 +493,44 @@ namespace MyFunc
 		{
 			int Size;
 			string India = "";
-			string test4;
+			string Lesepuffer;
 			string Trenner = "-##-";
 			string[] Datei = new string[6];
-			test4 = new string(' ', 1024);
+			Lesepuffer = new string(' ', 1024);
 			Size = 0;
             Pfad = Strings.Replace(Strings.UCase(Pfad), ".3DM", ".INI", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary);
-            string test,test2, test3;
+            string Abschnitt,Schluessel, Vorgabe;
 			
-            test = "FileInfo";
-			test2 = "Name_GER";
-			test3 = null;
-			Size = GetPrivateProfileString(ref test, ref test2, ref test3, ref test4, test4.Length, ref Pfad);
-			Datei[0] = Strings.Left(test4, Size);
-			test = "FileInfo";
-			test2 = "Description_GER";
-			test3 = null;
-			Size = GetPrivateProfileString(ref test, ref test2, ref test3, ref test4, test4.Length, ref Pfad);
-			Datei[1] = Strings.Left(test4, Size);
-			test = "FileInfo";
-			test2 = "PdfDoc_GER";
-			test3 = null;
-			Size = GetPrivateProfileString(ref test, ref test2, ref test3, ref test4, test4.Length, ref Pfad);
-			Datei[2] = Strings.Left(test4, Size);
-			test = "FileInfo";
-			test2 = "Creator_Model";
-			test3 = null;
-			Size = GetPrivateProfileString(ref test, ref test2, ref test3, ref test4, test4.Length, ref Pfad);
-			Datei[3] = Strings.Left(test4, Size);
-			test = "FileInfo";
-			test2 = "Deployment_Start";
-			test3 = null;
-			Size = GetPrivateProfileString(ref test, ref test2, ref test3, ref test4, test4.Length, ref Pfad);
-			Datei[4] = Strings.Left(test4, Size);
-			test = "FileInfo";
-			test2 = "Deployment_End";
-			test3 = null;
-			Size = GetPrivateProfileString(ref test, ref test2, ref test3, ref test4, test4.Length, ref Pfad);
-			Datei[5] = Strings.Left(test4, Size);
+            Abschnitt = "FileInfo";
+			Schluessel = "Name_GER";
+			Vorgabe = null;
+			Size = GetPrivateProfileString(ref Abschnitt, ref Schluessel, ref Vorgabe, ref Lesepuffer, Lesepuffer.Length, ref Pfad);
+			Datei[0] = Strings.Left(Lesepuffer, Size);
+			Abschnitt = "FileInfo";
+			Schluessel = "Description_GER";
+			Vorgabe = null;
+			Size = GetPrivateProfileString(ref Abschnitt, ref Schluessel, ref Vorgabe, ref Lesepuffer, Lesepuffer.Length, ref Pfad);
+			Datei[1] = Strings.Left(Lesepuffer, Size);
+			Abschnitt = "FileInfo";
+			Schluessel = "PdfDoc_GER";
+			Vorgabe = null;
+			Size = GetPrivateProfileString(ref Abschnitt, ref Schluessel, ref Vorgabe, ref Lesepuffer, Lesepuffer.Length, ref Pfad);
+			Datei[2] = Strings.Left(Lesepuffer, Size);
+			Abschnitt = "FileInfo";
+			Schluessel = "Creator_Model";
+			Vorgabe = null;
+			Size = GetPrivateProfileString(ref Abschnitt, ref Schluessel, ref Vorgabe, ref Lesepuffer, Lesepuffer.Length, ref Pfad);
+			Datei[3] = Strings.Left(Lesepuffer, Size);
+			Abschnitt = "FileInfo";
+			Schluessel = "Deployment_Start";
+			Vorgabe = null;
+			Size = GetPrivateProfileString(ref Abschnitt, ref Schluessel, ref Vorgabe, ref Lesepuffer, Lesepuffer.Length, ref Pfad);
+			Datei[4] = Strings.Left(Lesepuffer, Size);
+			Abschnitt = "FileInfo";
+			Schluessel = "Deployment_End";
+			Vorgabe = null;
+			Size = GetPrivateProfileString(ref Abschnitt, ref Schluessel, ref Vorgabe, ref Lesepuffer, Lesepuffer.Length, ref Pfad);
+			Datei[5] = Strings.Left(Lesepuffer, Size);
 			string[] Puffer = new string[13];
 			Puffer[0] = Datei[0];
 			Puffer[1] = Trenner;
@@ -557,10 +557,10 @@ namespace MyFunc
 		public object IniModellSchreiben_Beschreibung(string INF_DateiPfad, string Inhalt)
 		{
 			INF_DateiPfad = Strings.Replace(Strings.UCase(INF_DateiPfad), ".3DM", ".INI", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary);
-			string test = "FileInfo";
-			string test2 = "Description_GER";
-			string test3 = "\"" + Inhalt + "\"";
-			WritePrivateProfileString(ref test, ref test2, ref test3, ref INF_DateiPfad);
+			string Abschnitt = "FileInfo";
+			string Schluessel = "Description_GER";
+			string Wert = "\"" + Inhalt + "\"";
+			WritePrivateProfileString(ref Abschnitt, ref Schluessel, ref Wert, ref INF_DateiPfad);
 			return "Ok";
 		}
 
@@ -635,41 +635,41 @@ namespace MyFunc
 		/// <returns> Alle Namen aus der INF Datei</returns>
 		public List<string> INF_Lesen(string Suchpfad, string Sprache)
 		{
-			string test4, test, PufferSuchPfad;
+			string test4, Vorgabe, PufferSuchPfad;
 			List<string> _Liste = new List<string>();
 			int Size;
 			string Puffer = new string(' ', 1024);
 			Size = 0;
 			test4 = "";
 			string SuchPfadInhalt = "";
-			StreamReader Schlüssel;
+			StreamReader myreader;
 			int Index;
-			string test2;
+			string Abschnitt;
 			int Index1;
-			string test3;
+			string Schluessel;
 			if (Suchpfad.EndsWith("CDIn"))
 				_Liste.Add("CDIn");
 			if (Suchpfad.EndsWith("CDOut"))
 				_Liste.Add("CDOut");
 			if (System.IO.File.Exists(Suchpfad))
 			{
-				test2 = "";
-				Schlüssel = new StreamReader(Suchpfad);
-				SuchPfadInhalt = Strings.Replace(Schlüssel.ReadLine(), "[", "", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary);
+				Abschnitt = "";
+				myreader = new StreamReader(Suchpfad);
+				SuchPfadInhalt = Strings.Replace(myreader.ReadLine(), "[", "", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary);
 				SuchPfadInhalt = Strings.Replace(SuchPfadInhalt, "]", "", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary);
-				Schlüssel.Close();
-				Schlüssel.Dispose();
+				myreader.Close();
+				myreader.Dispose();
 				if (Sprache == "DE")
 				{
-					test = "Name_GER";
-					test3 = null;
-					Size = GetPrivateProfileString(ref SuchPfadInhalt, ref test, ref test3, ref Puffer, Puffer.Length, ref Suchpfad);
+					Schluessel = "Name_GER";
+					Vorgabe = null;
+					Size = GetPrivateProfileString(ref SuchPfadInhalt, ref Schluessel, ref Vorgabe, ref Puffer, Puffer.Length, ref Suchpfad);
 				}
 				else
 				{
-					test3 = "Name_ENG";
-					test = null;
-					Size = GetPrivateProfileString(ref SuchPfadInhalt, ref test3, ref test, ref Puffer, Puffer.Length, ref Suchpfad);
+					Schluessel = "Name_ENG";
+					Vorgabe = null;
+					Size = GetPrivateProfileString(ref SuchPfadInhalt, ref Schluessel, ref Vorgabe, ref Puffer, Puffer.Length, ref Suchpfad);
 				}
 				_Liste.Add(Strings.Left(Puffer, Size));
 				Index = SuchPfadInhalt.Length;
@@ -690,26 +690,26 @@ namespace MyFunc
 						{
 							PufferSuchPfad = Strings.Format(i, "00");
 						}
-						test2 = SuchPfadInhalt + PufferSuchPfad;
+						Abschnitt = SuchPfadInhalt + PufferSuchPfad;
 						if (Suchpfad.Contains("creator_model.inf") || Suchpfad.Contains("creator_original.inf"))
 						{
-							test3 = "Name";
-							test = null;
-							Size = GetPrivateProfileString(ref test2, ref test3, ref test, ref Puffer, Puffer.Length, ref Suchpfad);
+							Schluessel = "Name";
+							Vorgabe = null;
+							Size = GetPrivateProfileString(ref Abschnitt, ref Schluessel, ref Vorgabe, ref Puffer, Puffer.Length, ref Suchpfad);
 						}
 						else
 						{
 							if (Sprache == "DE")
 							{
-								test3 = "Name_GER";
-								test = null;
-								Size = GetPrivateProfileString(ref test2, ref test3, ref test, ref Puffer, Puffer.Length, ref Suchpfad);
+								Schluessel = "Name_GER";
+								Vorgabe = null;
+								Size = GetPrivateProfileString(ref Abschnitt, ref Schluessel, ref Vorgabe, ref Puffer, Puffer.Length, ref Suchpfad);
 							}
 							else
 							{
-								test3 = "Name_ENG";
-								test = null;
-								Size = GetPrivateProfileString(ref test2, ref test3, ref test, ref Puffer, Puffer.Length, ref Suchpfad);
+								Schluessel = "Name_ENG";
+								Vorgabe = null;
+								Size = GetPrivateProfileString(ref Abschnitt, ref Schluessel, ref Vorgabe, ref Puffer, Puffer.Length, ref Suchpfad);
 							}
 						}
 						if (Size > 0)
@@ -733,7 +733,7 @@ namespace MyFunc
 		/// <returns>Inhalt des Icon Eintrags als String</returns>
 		public string INF_Icon_Lesen(string Suchpfad, string UeberschriftEintrag)
 		{
-			string test3, test4, NameModell, four, SuchPfadInhalt;
+			string Schluessel, Vorgabe, NameModell, four, SuchPfadInhalt;
 			NameModell = "";
 			four = "-#-";
 			SuchPfadInhalt = "";
@@ -745,16 +745,16 @@ namespace MyFunc
 			{
 				string[] _Liste = new string[31];
 				string Suchergebnis = "";
-				StreamReader Schlüssel = new StreamReader(Suchpfad);
-				SuchPfadInhalt = Strings.Replace(Schlüssel.ReadLine(), "[", "", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary);
+				StreamReader myreader = new StreamReader(Suchpfad);
+				SuchPfadInhalt = Strings.Replace(myreader.ReadLine(), "[", "", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary);
 				SuchPfadInhalt = Strings.Replace(SuchPfadInhalt, "]", "", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary);
-				Schlüssel.Close();
-				Schlüssel.Dispose();
+				myreader.Close();
+				myreader.Dispose();
 				string Puffer = new string(' ', 1024);
 				int Size = 0;
-				test3 = "Icon";
-				test4 = null;
-				Size = GetPrivateProfileString(ref SuchPfadInhalt, ref test3, ref test4, ref Puffer, Puffer.Length, ref Suchpfad);
+				Schluessel = "Icon";
+				Vorgabe = null;
+				Size = GetPrivateProfileString(ref SuchPfadInhalt, ref Schluessel, ref Vorgabe, ref Puffer, Puffer.Length, ref Suchpfad);
 				Suchergebnis = Strings.Left(Puffer, Size);
 				NameModell = Suchergebnis;
 			}
