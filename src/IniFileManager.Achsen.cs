@@ -37,7 +37,6 @@ namespace MyFunc
                 int lod4;
                 int ueberlappErrechnet;
                 int loD1, loD2, loD3, loD4;
-                bool Lod_fest_kodiert;
 
                 loD1 = 0;
                 loD2 = 0;
@@ -48,7 +47,7 @@ namespace MyFunc
                 anzahl = 0;
                 ueberlappErrechnet = 0;
 
-                Lod_fest_kodiert = Conversions.ToBoolean(Woher.GetLODInfo(out anzLoDs, out reichweite, out loD1, out loD2, out loD3, out loD4));
+                Woher.GetLODInfo(out anzLoDs, out reichweite, out loD1, out loD2, out loD3, out loD4);
                 lod1 = loD1;
                 lod2 = loD2;
                 lod3 = loD3;
@@ -101,13 +100,12 @@ namespace MyFunc
                 bool userTextur1;
                 bool userTextur2;
                 bool userTextur3;
-                bool userTexturOk;
 
                 userTextur1 = false;
                 userTextur2 = false;
                 userTextur3 = false;
 
-                userTexturOk = Conversions.ToBoolean(Woher.GetUserTextureInfo(out userTextur1, out userTextur2, out userTextur3));
+                Woher.GetUserTextureInfo(out userTextur1, out userTextur2, out userTextur3);
 
                 ss = Conversions.ToString(userTextur1) + "-#-" + Conversions.ToString(userTextur2) + "-#-" + Conversions.ToString(userTextur3);
 
@@ -161,7 +159,7 @@ namespace MyFunc
                 issound3 = false;
                 issound4 = false;
 
-                bool IsSound = Conversions.ToBoolean(Woher.IsSound(out issound1, out issound2, out issound3, out issound4));
+                Woher.IsSound(out issound1, out issound2, out issound3, out issound4);
                 ss = Conversions.ToString(issound1) + "-#-" + Conversions.ToString(issound2) + "-#-" + Conversions.ToString(issound3) + "-#-" + Conversions.ToString(issound4);
 
                 result.Add(Conversions.ToString(issound1));
@@ -178,7 +176,7 @@ namespace MyFunc
                 IsWind = false;
                 IsFreeSound = false;
 
-                bool IswindFel = Conversions.ToBoolean(Woher.IsWind(out IsWind, out IsFreeSound));
+                Woher.IsWind(out IsWind, out IsFreeSound);
 
                 result.Add(Conversions.ToString(IsWind));
                 result.Add(Conversions.ToString(IsFreeSound));
@@ -192,7 +190,7 @@ namespace MyFunc
                 isloadv = false;
                 isloadf = false;
 
-                bool isload = Conversions.ToBoolean(Woher.IsVehicleLoad(out isloadv, out isloadf));
+                Woher.IsVehicleLoad(out isloadv, out isloadf);
 
                 result.Add(Conversions.ToString(isloadv));
                 result.Add(Conversions.ToString(isloadf));
@@ -204,7 +202,7 @@ namespace MyFunc
 
                 TrackID = 0;
 
-                bool winkel = Conversions.ToBoolean(Woher.GetTrackId(out TrackID));
+                Woher.GetTrackId(out TrackID);
 
                 if (TrackID == 0)
                 {
@@ -231,7 +229,7 @@ namespace MyFunc
                 Schnittst = 0;
                 Masse = 0;
 
-                bool wagenFeh = Conversions.ToBoolean(Woher.GetVehicleInfo(out Masse, out Schnittst, out Cw, out State, out Achsen));
+                Woher.GetVehicleInfo(out Masse, out Schnittst, out Cw, out State, out Achsen);
 
                 float zyl;
                 float hub;
@@ -245,7 +243,7 @@ namespace MyFunc
                 dicht = 0;
                 pressure = 0;
 
-                bool motorFeh = Conversions.ToBoolean(Woher.GetVehicleEngineInfo(out zyl, out hub, out bore, out dicht, out pressure));
+                Woher.GetVehicleEngineInfo(out zyl, out hub, out bore, out dicht, out pressure);
 
                 float MaxSpeed = Conversions.ToSingle(Woher.GetMaxSpeed);
 
@@ -275,7 +273,7 @@ namespace MyFunc
                 TO = 0;
                 GearRatio = 0;
 
-                bool aktFeh = Conversions.ToBoolean(Woher.GetVehicleTransmissionInfo(out GearCount, out T1, out T2, out T3, out T4, out T5, out T6, out T7, out T8, out T9, out TO, out GearRatio));
+                Woher.GetVehicleTransmissionInfo(out GearCount, out T1, out T2, out T3, out T4, out T5, out T6, out T7, out T8, out T9, out TO, out GearRatio);
 
                 result.Add(Conversions.ToString(Masse));
                 result.Add(Conversions.ToString(Schnittst));
@@ -320,7 +318,7 @@ namespace MyFunc
                 {
                     r = new string('#', 116);
                     n = 0;
-                    bool fes_bid = Conversions.ToBoolean(Woher.GetEEPAxisInfo(c, ref r, out n));
+                    Woher.GetEEPAxisInfo(c, ref r, out n);
 
                     if (!r.StartsWith(Constants.vbNullChar, StringComparison.Ordinal))
                     {
@@ -360,7 +358,7 @@ namespace MyFunc
                             Axc = 0;
                             Axl = 0;
 
-                            bool fes_bid = Conversions.ToBoolean(Woher.GetAxisInfo(ach, ref ss, out Axc, out Axl));
+                            Woher.GetAxisInfo(ach, ref ss, out Axc, out Axl);
 
                             if (!ss.StartsWith(Constants.vbNullChar, StringComparison.Ordinal))
                             {

@@ -334,7 +334,7 @@ namespace MyFunc
 			EintragPfad = "";
 			Puffer = new string(' ', 1024);
 			Size = 0;
-			string Schluessel, sIndex, _Index, Wert, Datei;
+			string Schluessel, sIndex, _Index, Wert;
 			{
 				var forLoopEnd = 3000;
 				for(int i = 1; i <= forLoopEnd; i++)
@@ -413,15 +413,13 @@ namespace MyFunc
 			string Puffer = new string(' ', 1024);
 			Index1 = 0;
 			myreader = new StreamReader(INF_Datei_Pfad);
-			int length;
 			string SuchPfad;
 			string Schluessel, sIndex, Wert, Datei;
 			SuchPfad = Strings.Replace(myreader.ReadLine(), "[", "", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary);
 			SuchPfad = Strings.Replace(SuchPfad, "]", "", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary);
 			myreader.Close();
 			myreader.Dispose();
-			length = SuchPfad.Length;
-			SuchPfad = Strings.Left(SuchPfad, length - 2);
+			SuchPfad = Strings.Left(SuchPfad, SuchPfad.Length - 2);
 			Suchergebnis = "";
 			Datei = "";
 			{
@@ -492,7 +490,6 @@ namespace MyFunc
 		public string IniModellLesen_Beschreibung(string Pfad)
 		{
 			int Size;
-			string India = "";
 			string Lesepuffer;
 			string Trenner = "-##-";
 			string[] Datei = new string[6];
@@ -545,8 +542,7 @@ namespace MyFunc
 			Puffer[10] = Datei[5];
 			Puffer[11] = Trenner;
 			Puffer[12] = Pfad;
-			India = string.Concat(Puffer);
-			return India;
+			return string.Concat(Puffer);
 		}
 
 		/// <summary>
@@ -571,9 +567,8 @@ namespace MyFunc
 		public bool DateiVerschieben(string DateiUNP)
 		{
 			bool functionReturnValue = false;
-			string DateiORG, DateiACT, DateiACTini;
+			string DateiORG, DateiACTini;
 			string DateiORGini = Strings.Replace(Strings.UCase(DateiUNP), ".UNP", "", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary);
-			bool Datei = default(bool);
 			DateTime DateiORGDatum;
 			DateTime DateiACTDatum;
 			if (System.IO.File.Exists(DateiORGini))
@@ -635,12 +630,11 @@ namespace MyFunc
 		/// <returns> Alle Namen aus der INF Datei</returns>
 		public List<string> INF_Lesen(string Suchpfad, string Sprache)
 		{
-			string test4, Vorgabe, PufferSuchPfad;
+			string Vorgabe, PufferSuchPfad;
 			List<string> _Liste = new List<string>();
 			int Size;
 			string Puffer = new string(' ', 1024);
 			Size = 0;
-			test4 = "";
 			string SuchPfadInhalt = "";
 			StreamReader myreader;
 			int Index;
@@ -733,9 +727,8 @@ namespace MyFunc
 		/// <returns>Inhalt des Icon Eintrags als String</returns>
 		public string INF_Icon_Lesen(string Suchpfad, string UeberschriftEintrag)
 		{
-			string Schluessel, Vorgabe, NameModell, four, SuchPfadInhalt;
+			string Schluessel, Vorgabe, NameModell, SuchPfadInhalt;
 			NameModell = "";
-			four = "-#-";
 			SuchPfadInhalt = "";
 			if (Suchpfad.EndsWith("CDIn"))
 				NameModell = "CDIn";
@@ -743,8 +736,6 @@ namespace MyFunc
 				NameModell = "CDOut";
 			if (System.IO.File.Exists(Suchpfad))
 			{
-				string[] _Liste = new string[31];
-				string Suchergebnis = "";
 				StreamReader myreader = new StreamReader(Suchpfad);
 				SuchPfadInhalt = Strings.Replace(myreader.ReadLine(), "[", "", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary);
 				SuchPfadInhalt = Strings.Replace(SuchPfadInhalt, "]", "", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary);
@@ -755,8 +746,7 @@ namespace MyFunc
 				Schluessel = "Icon";
 				Vorgabe = null;
 				Size = GetPrivateProfileString(ref SuchPfadInhalt, ref Schluessel, ref Vorgabe, ref Puffer, Puffer.Length, ref Suchpfad);
-				Suchergebnis = Strings.Left(Puffer, Size);
-				NameModell = Suchergebnis;
+				NameModell = Strings.Left(Puffer, Size);
 			}
 			return NameModell;
 		}
