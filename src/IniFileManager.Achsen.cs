@@ -383,10 +383,8 @@ namespace MyFunc
                             ach += 1;
                         } while (!(ach > 50));
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
-                        ProjectData.SetProjectError(ex);
-                        ProjectData.ClearProjectError();
                     }
                 }
             }

@@ -66,10 +66,8 @@ namespace MyFunc
 					_HomeNos.PathMOVS = rkeyKeyToFind.GetValue("PathMOVS").ToString();
 					_HomeNos.PathMOVL = rkeyKeyToFind.GetValue("PathMOVL").ToString();
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
-					ProjectData.SetProjectError(ex);
-					ProjectData.ClearProjectError();
 				}
 				try
 				{
@@ -88,10 +86,8 @@ namespace MyFunc
 					_HomeNos.PathMOVS = rkeyKeyToFind.GetValue("PathMOVS").ToString();
 					_HomeNos.PathMOVL = rkeyKeyToFind.GetValue("PathMOVL").ToString();
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
-					ProjectData.SetProjectError(ex);
-					ProjectData.ClearProjectError();
 				}
 			}
 			if (Version == 9)
@@ -113,10 +109,8 @@ namespace MyFunc
 					_HomeNos.PathMOVS = rkeyKeyToFind.GetValue("PathMOVS").ToString();
 					_HomeNos.PathMOVL = rkeyKeyToFind.GetValue("PathMOVL").ToString();
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
-					ProjectData.SetProjectError(ex);
-					ProjectData.ClearProjectError();
 				}
 				try
 				{
@@ -135,10 +129,8 @@ namespace MyFunc
 					_HomeNos.PathMOVS = rkeyKeyToFind.GetValue("PathMOVS").ToString();
 					_HomeNos.PathMOVL = rkeyKeyToFind.GetValue("PathMOVL").ToString();
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
-					ProjectData.SetProjectError(ex);
-					ProjectData.ClearProjectError();
 				}
 			}
 			if (Version == 10)
@@ -160,10 +152,8 @@ namespace MyFunc
 					_HomeNos.PathMOVS = rkeyKeyToFind.GetValue("PathMOVS").ToString();
 					_HomeNos.PathMOVL = rkeyKeyToFind.GetValue("PathMOVL").ToString();
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
-					ProjectData.SetProjectError(ex);
-					ProjectData.ClearProjectError();
 				}
 				try
 				{
@@ -182,10 +172,8 @@ namespace MyFunc
 					_HomeNos.PathMOVS = rkeyKeyToFind.GetValue("PathMOVS").ToString();
 					_HomeNos.PathMOVL = rkeyKeyToFind.GetValue("PathMOVL").ToString();
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
-					ProjectData.SetProjectError(ex);
-					ProjectData.ClearProjectError();
 				}
 			}
 			if (Version == 11)
@@ -208,10 +196,8 @@ namespace MyFunc
 					_HomeNos.PathMOVS = rkeyKeyToFind.GetValue("PathMOVS").ToString();
 					_HomeNos.PathMOVL = rkeyKeyToFind.GetValue("PathMOVL").ToString();
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
-					ProjectData.SetProjectError(ex);
-					ProjectData.ClearProjectError();
 				}
 				try
 				{
@@ -230,10 +216,8 @@ namespace MyFunc
 					_HomeNos.PathMOVS = rkeyKeyToFind.GetValue("PathMOVS").ToString();
 					_HomeNos.PathMOVL = rkeyKeyToFind.GetValue("PathMOVL").ToString();
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
-					ProjectData.SetProjectError(ex);
-					ProjectData.ClearProjectError();
 				}
 			}
 			return _HomeNos;
