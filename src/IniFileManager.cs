@@ -398,24 +398,24 @@ namespace MyFunc
 			Index1 = 0;
 			myreader = new StreamReader(INF_Datei_Pfad);
 			string SuchPfad;
-			string Schluessel, sIndex, Wert, Datei;
+			string Schluessel, sIndex, Wert, Abschnitt;
 			SuchPfad = Strings.Replace(myreader.ReadLine(), "[", "", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary);
 			SuchPfad = Strings.Replace(SuchPfad, "]", "", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary);
 			myreader.Close();
 			myreader.Dispose();
 			SuchPfad = Strings.Left(SuchPfad, SuchPfad.Length - 2);
 			Suchergebnis = "";
-			Datei = "";
+			Abschnitt = "";
 			{
 				int sindex = 0;
 				int forLoopEnd = 99;
 				for(int i = sindex; i <= forLoopEnd; i++)
 				{
 					sIndex = Strings.Format(i, "00");
-					Datei = SuchPfad + sIndex;
+					Abschnitt = SuchPfad + sIndex;
 					Schluessel = "FilterSection";
 					Wert = null;
-					Size = GetPrivateProfileString(ref Datei, ref Schluessel, ref Wert, ref Puffer, Puffer.Length, ref INF_Datei_Pfad);
+					Size = GetPrivateProfileString(ref Abschnitt, ref Schluessel, ref Wert, ref Puffer, Puffer.Length, ref INF_Datei_Pfad);
 					Suchergebnis = Strings.Left(Puffer, Size);
 					if (Suchergebnis == FilterSection)
 					{
